@@ -1,0 +1,106 @@
+using UnityEngine;
+
+public class UserCrack : MonoBehaviour {
+
+	public	GameObject	m_pParent;
+	
+	User		m_sUser;
+	
+	// Use this for initialization
+	void Start () 
+	{
+		m_sUser = m_pParent.GetComponent<User>();
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+	}
+	
+	public void OnTriggerStay(Collider pObj)
+	{
+		if(pObj.tag == "PlayerAttack")
+		{
+			User sOtherUser = pObj.GetComponent<UserAttack>().m_sUser;
+			
+			if(sOtherUser.m_iTeam == m_sUser.m_iTeam)
+				return;
+			 
+			if(sOtherUser.m_iATTACK > 0)
+			{
+				if(m_sUser.m_iMove == 13 ||
+					m_sUser.m_iMove == 14||
+					m_sUser.m_iMove == 15 )
+				{
+					return;
+				}
+				
+				float	fCurTime = 200;
+			
+				if(m_sUser.m_fY > 0.1989379f && sOtherUser.m_iATTACK == 1)
+				{
+					sOtherUser.m_iATTACK = 2;
+				}
+				
+				// 가드 하고 있을때 데미지
+				if( m_sUser.m_iMove == 16 )
+				{
+					Sound.Instance.PlaySound("guard");
+					
+					m_sUser.SetHitTime( fCurTime );
+					sOtherUser.SetHitTime( fCurTime );
+					
+					float	fxx1 = Global.Instance.randomf(0.5f) - Global.Instance.randomf(0.5f);
+					float	fyy1 = Global.Instance.randomf(0.5f) - Global.Instance.randomf(0.5f);
+					Vector3	vv1 = pObj.transform.position;
+					
+					EffectManager.g_EffectMgr.AddEffect( vv1.z + fxx1, vv1.y + fyy1, 3 );
+				}
+				else
+				{
+					float	fAtt = 0.06f;
+					
+					GameManager.Instance.AddHP(m_sUser.m_iTeam, -fAtt);
+					if(GameManager.Instance.GetHP(m_sUser.m_iTeam) <= 0)
+					{
+						sOtherUser.m_iATTACK = 2;
+						
+						if( GameManager.Instance.m_iGameSun == 3 )
+						{
+							GameManager.Instance.m_iGameSun = 4;
+							
+							if(sOtherUser.m_iTeam == 1)
+							{
+								GameManager.Instance.m_bWinner = false;
+							}
+							else
+							{
+								GameManager.Instance.m_bWinner = true;
+							}
+						}
+					}
+					
+					m_sUser.SetHitTime( fCurTime );
+					
+					////////////////////////////////////////////////
+					// m_iATTACK 방향 다르게 7타때 텀 발생
+					// 캐릭 등에 따라서 들어가는 값이 달라 바로쓰지 못하고 상수로 조정
+					if(sOtherUser.m_iDir==1) m_sUser.SetDamage(sOtherUser.m_iATTACK,2);
+					else m_sUser.SetDamage(sOtherUser.m_iATTACK,1);
+					
+					///////////////////////////////////////////////
+					
+					sOtherUser.SetHitTime( fCurTime );
+					
+					float	fxx1 = Global.Instance.randomf(0.5f) - Global.Instance.randomf(0.5f);
+					float	fyy1 = Global.Instance.randomf(0.5f) - Global.Instance.randomf(0.5f);
+					EffectManager.g_EffectMgr.AddEffect( pObj.transform.position.z + fxx1, pObj.transform.position.y + fyy1, 0 );
+					EffectManager.g_EffectMgr.AddEffect( pObj.transform.position.z + fxx1, pObj.transform.position.y + fyy1, 1 );
+					EffectManager.g_EffectMgr.AddEffect( pObj.transform.position.z + fxx1, pObj.transform.position.y + fyy1, 2 );
+				}
+				
+				sOtherUser.m_iATTACK = 0;
+			}
+		}
+	}
+}
