@@ -45,7 +45,7 @@ public class UserCrack : MonoBehaviour {
 				// 가드 하고 있을때 데미지
 				if( m_sUser.m_iMove == 16 )
 				{
-					Sound.Instance.PlaySound("guard");
+					Sound.Instance.Play_Sound("guard");
 					
 					m_sUser.SetHitTime( fCurTime );
 					sOtherUser.SetHitTime( fCurTime );

@@ -331,6 +331,7 @@ public class UserManager : MonoBehaviour {
 					if(user.GetComponent<User>().m_iTeam != iteam)
 					{
 						User	p = user.GetComponent<User>();
+						return p.IsAttack();
 					}
 				}
 			}
