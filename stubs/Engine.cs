@@ -12,7 +12,7 @@ namespace UnityEngine
 		public static List<string> m_pPlayed = new List<string>();
 		internal static List<KeyValuePair<Object, float>> s_pTimed = new List<KeyValuePair<Object, float>>();
 		static Dictionary<string, Action> s_pScenes = new Dictionary<string, Action>();
-		static Dictionary<string, MethodInfo> s_pMethods = new Dictionary<string, MethodInfo>();
+		static Dictionary<(Type, string), MethodInfo> s_pMethods = new Dictionary<(Type, string), MethodInfo>();
 		static float s_fFixedTime;
 
 		public static void Reset()
@@ -101,7 +101,7 @@ namespace UnityEngine
 			for (int i = 0; i < GameObject.s_pScene.Count; i++)
 			{
 				GameObject p = GameObject.s_pScene[i];
-				if (!p.active || p.m_bDestroyed)
+				if (!p.live)
 					continue;
 				foreach (Component c in p.m_pComponents.ToArray())
 				{
@@ -131,11 +131,11 @@ namespace UnityEngine
 
 		static void Call(Component c, string sMessage, params object[] pArgs)
 		{
-			string sKey = c.GetType().FullName + "." + sMessage;
-			if (!s_pMethods.ContainsKey(sKey))
-				s_pMethods[sKey] = c.GetType().GetMethod(sMessage, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if (null != s_pMethods[sKey])
-				s_pMethods[sKey].Invoke(c, BindingFlags.DoNotWrapExceptions, null, pArgs, null);
+			MethodInfo pMethod;
+			if (!s_pMethods.TryGetValue((c.GetType(), sMessage), out pMethod))
+				s_pMethods[(c.GetType(), sMessage)] = pMethod = c.GetType().GetMethod(sMessage, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			if (null != pMethod)
+				pMethod.Invoke(c, BindingFlags.DoNotWrapExceptions, null, pArgs, null);
 		}
 
 		static void Triggers()
@@ -143,8 +143,9 @@ namespace UnityEngine
 			List<SphereCollider> pAll = new List<SphereCollider>();
 			foreach (GameObject p in GameObject.s_pScene)
 			{
-				if (p.active && !p.m_bDestroyed && null != p.GetComponent<SphereCollider>())
-					pAll.Add(p.GetComponent<SphereCollider>());
+				SphereCollider pCollider = p.GetComponent<SphereCollider>();
+				if (p.live && null != pCollider)
+					pAll.Add(pCollider);
 			}
 			for (int i = 0; i < pAll.Count; i++)
 			{

@@ -81,6 +81,7 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public Transform transform { get; private set; }
 		public bool active { get; private set; } = true;
+		internal bool live { get { return active && !m_bDestroyed; } }
 
 		public GameObject(string name)
 		{
@@ -133,7 +134,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject p in s_pScene)
 			{
-				if (p.active && !p.m_bDestroyed && p.name == name)
+				if (p.live && p.name == name)
 					return p;
 			}
 			return null;
