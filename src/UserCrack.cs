@@ -35,7 +35,7 @@ public class UserCrack : MonoBehaviour {
 					return;
 				}
 				
-				float	fCurTime = 200;
+				float	fHitTime = 200;
 			
 				if(m_sUser.m_fY > 0.1989379f && sOtherUser.m_iATTACK == 1)
 				{
@@ -47,14 +47,13 @@ public class UserCrack : MonoBehaviour {
 				{
 					Sound.Instance.Play_Sound("guard");
 					
-					m_sUser.SetHitTime( fCurTime );
-					sOtherUser.SetHitTime( fCurTime );
+					m_sUser.SetHitTime( fHitTime );
+					sOtherUser.SetHitTime( fHitTime );
 					
-					float	fxx1 = Global.Instance.randomf(0.5f) - Global.Instance.randomf(0.5f);
-					float	fyy1 = Global.Instance.randomf(0.5f) - Global.Instance.randomf(0.5f);
-					Vector3	vv1 = pObj.transform.position;
+					float	fOffsetX = Global.Instance.randomf(0.5f) - Global.Instance.randomf(0.5f);
+					float	fOffsetY = Global.Instance.randomf(0.5f) - Global.Instance.randomf(0.5f);
 					
-					EffectManager.g_EffectMgr.AddEffect( vv1.z + fxx1, vv1.y + fyy1, 3 );
+					EffectManager.g_EffectMgr.AddEffect( pObj.transform.position.z + fOffsetX, pObj.transform.position.y + fOffsetY, 3 );
 				}
 				else
 				{
@@ -80,7 +79,7 @@ public class UserCrack : MonoBehaviour {
 						}
 					}
 					
-					m_sUser.SetHitTime( fCurTime );
+					m_sUser.SetHitTime( fHitTime );
 					
 					////////////////////////////////////////////////
 					// m_iATTACK 방향 다르게 7타때 텀 발생
@@ -90,13 +89,13 @@ public class UserCrack : MonoBehaviour {
 					
 					///////////////////////////////////////////////
 					
-					sOtherUser.SetHitTime( fCurTime );
+					sOtherUser.SetHitTime( fHitTime );
 					
-					float	fxx1 = Global.Instance.randomf(0.5f) - Global.Instance.randomf(0.5f);
-					float	fyy1 = Global.Instance.randomf(0.5f) - Global.Instance.randomf(0.5f);
-					EffectManager.g_EffectMgr.AddEffect( pObj.transform.position.z + fxx1, pObj.transform.position.y + fyy1, 0 );
-					EffectManager.g_EffectMgr.AddEffect( pObj.transform.position.z + fxx1, pObj.transform.position.y + fyy1, 1 );
-					EffectManager.g_EffectMgr.AddEffect( pObj.transform.position.z + fxx1, pObj.transform.position.y + fyy1, 2 );
+					float	fOffsetX = Global.Instance.randomf(0.5f) - Global.Instance.randomf(0.5f);
+					float	fOffsetY = Global.Instance.randomf(0.5f) - Global.Instance.randomf(0.5f);
+					EffectManager.g_EffectMgr.AddEffect( pObj.transform.position.z + fOffsetX, pObj.transform.position.y + fOffsetY, 0 );
+					EffectManager.g_EffectMgr.AddEffect( pObj.transform.position.z + fOffsetX, pObj.transform.position.y + fOffsetY, 1 );
+					EffectManager.g_EffectMgr.AddEffect( pObj.transform.position.z + fOffsetX, pObj.transform.position.y + fOffsetY, 2 );
 				}
 				
 				sOtherUser.m_iATTACK = 0;
