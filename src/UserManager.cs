@@ -27,14 +27,12 @@ public class UserManager : MonoBehaviour {
 		if(iCharType < 0)
 			return;
 			
-		GameObject user = null;
-		user = (GameObject)Instantiate(m_pChar[iCharType]
+		GameObject user = (GameObject)Instantiate(m_pChar[iCharType]
 						, new Vector3(5.704755f, y, x)
 						, Quaternion.identity);
 		user.transform.Rotate(new Vector3(0, 0, 0));
 
-		GameObject shadow = null;
-		shadow = (GameObject)Instantiate(m_pShadow
+		GameObject shadow = (GameObject)Instantiate(m_pShadow
 						, new Vector3(5.704755f, y, x)
 						, Quaternion.identity);
 		shadow.transform.Rotate(new Vector3(0, 0, 0));
@@ -330,8 +328,7 @@ public class UserManager : MonoBehaviour {
 				{
 					if(user.GetComponent<User>().m_iTeam != iteam)
 					{
-						User	p = user.GetComponent<User>();
-						return p.IsAttack();
+						return user.GetComponent<User>().IsAttack();
 					}
 				}
 			}
@@ -351,8 +348,7 @@ public class UserManager : MonoBehaviour {
 				{
 					if(user.GetComponent<User>().m_iTeam != iteam)
 					{
-						User	p = user.GetComponent<User>();
-						p.AddX(fX);
+						user.GetComponent<User>().AddX(fX);
 					}
 				}
 			}
@@ -390,8 +386,7 @@ public class UserManager : MonoBehaviour {
 				{
 					if(user.GetComponent<User>().m_iTeam != iteam)
 					{
-						User	p = user.GetComponent<User>();
-						return p.m_iDir;
+						return user.GetComponent<User>().m_iDir;
 					}
 				}
 			}
@@ -411,8 +406,7 @@ public class UserManager : MonoBehaviour {
 				{
 					if(user.GetComponent<User>().m_iTeam == iteam)
 					{
-						User p = user.GetComponent<User>();
-						return p.m_iTeam;
+						return user.GetComponent<User>().m_iTeam;
 					}
 				}
 			}
@@ -478,11 +472,8 @@ public class UserManager : MonoBehaviour {
 	
 	void ProcCamera()
 	{
-		GameObject p1 = null;
-		GameObject p2 = null;
-		
-		p1 = GetUser(0);
-		p2 = GetUser(1);
+		GameObject p1 = GetUser(0);
+		GameObject p2 = GetUser(1);
 		
 		if(p1 == null || p2 == null)
 			return;
@@ -542,8 +533,7 @@ public class UserManager : MonoBehaviour {
 	{
 		ProcCamera();
 		
-		GameObject pUser = null;
-		pUser = GetUser(0);
+		GameObject pUser = GetUser(0);
 		
 		if(pUser != null && UserList.Count > 0)
 		{
